@@ -61,13 +61,13 @@ namespace TimeControl
         private System.Timers.Timer timer1;
         protected override void OnStart(string[] args)
         {
-            status.stu.isShow = false;
+            status.SystemSettings.isShow = false;
             savekey.savekey("Kjsjbc", DateTime.Now.ToString(), false);
             savekey.savekey("zxzt", "A", false);
-            status.stu.loadstu();
+            status.SystemSettings.loadstu();
             Rallevel.RecC rc = new Rallevel.RecC();
             string tt= AppDomain.CurrentDomain.BaseDirectory;
-            tt += "TimeDown.exe";
+            tt = System.IO.Path.Combine(tt, "TimeDown.exe");
             if (rc.IsRegeditExist("Quaradex_sjzs") == false)
             { rc.SetAutoRun("Quaradex_sjzs", tt); }
             rc = null;
@@ -83,56 +83,56 @@ namespace TimeControl
 
         private void timer1_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            sp = span.DateDiff(Convert.ToDateTime(status.stu.kjsjbc), DateTime.Now, "sec");
-            spgj = span.DateDiff(Convert.ToDateTime(status.stu.gjsjbc), DateTime.Now, "sec");
+            sp = span.DateDiff(Convert.ToDateTime(status.SystemSettings.CourseTimeSchedule), DateTime.Now, "sec");
+            spgj = span.DateDiff(Convert.ToDateTime(status.SystemSettings.RestTimeSchedule), DateTime.Now, "sec");
             //连续开机控制
-            if ((Convert.ToInt32(status.stu.kjsc * 60) - sp) < Convert.ToInt32(status.stu.tssc) && status.stu.isShow == false)
+            if ((Convert.ToInt32(status.SystemSettings.CourseDuration * 60) - sp) < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
             {
-                status.stu.isShow = true;
+                status.SystemSettings.isShow = true;
                 savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 savekey.savekey("zxzt", "0", false);
             }
-            if ((Convert.ToInt32(status.stu.kjsc * 60) - sp) <= 0)
+            if ((Convert.ToInt32(status.SystemSettings.CourseDuration * 60) - sp) <= 0)
             {
                 sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
                 //进行关机动作了
             }
             //间歇时间控制
-            if (Convert.ToInt32(status.stu.xxsc * 60) > spgj && sp < Convert.ToInt32(status.stu.tssc) && status.stu.isShow == false)
+            if (Convert.ToInt32(status.SystemSettings.BreakDuration * 60) > spgj && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
             {
                 savekey.savekey("zxzt", "1", false);
-                status.stu.isShow = true;
+                status.SystemSettings.isShow = true;
                 savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
             }
-            if (Convert.ToInt32(status.stu.xxsc * 60) > spgj && sp > Convert.ToInt32(status.stu.tssc))
+            if (Convert.ToInt32(status.SystemSettings.BreakDuration * 60) > spgj && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
             {
                 sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
             }
             //每日控制
-            if (String.Compare(status.stu.kjsj.Trim(), "00:00") != 0)
+            if (String.Compare(status.SystemSettings.CourseTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.stu.kjsj) > DateTime.Now && sp < Convert.ToInt32(status.stu.tssc) && status.stu.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.CourseTime) > DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
                 {
                     savekey.savekey("zxzt", "2", false);
-                    status.stu.isShow = true;
+                    status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 }
-                if (Convert.ToDateTime(status.stu.kjsj) > DateTime.Now && sp > Convert.ToInt32(status.stu.tssc))
+                if (Convert.ToDateTime(status.SystemSettings.CourseTime) > DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
                 }
             }
-            if (String.Compare(status.stu.gjsj.Trim(), "00:00") != 0)
+            if (String.Compare(status.SystemSettings.BreakTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.stu.gjsj) < DateTime.Now && sp < Convert.ToInt32(status.stu.tssc) && status.stu.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.BreakTime) < DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
                 {
-                    status.stu.isShow = true;
+                    status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                     savekey.savekey("zxzt", "3", false);
                 }
-                if (Convert.ToDateTime(status.stu.gjsj) < DateTime.Now && sp > Convert.ToInt32(status.stu.tssc))
+                if (Convert.ToDateTime(status.SystemSettings.BreakTime) < DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
