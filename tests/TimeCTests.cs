@@ -89,7 +89,7 @@ namespace Tests
             Assert.False(SystemSettings.isShow);
             Assert.Equal("A", Get("zxzt"));
             AssertNear(DateTime.Now, Get("Kjsjbc"));
-            Assert.Equal(10, SystemSettings.CourseDuration);
+            Assert.Equal(10, SystemSettings.PowerOnDuration);
             string timeDown = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TimeDown.exe");
             Assert.Equal(timeDown, Registry.LocalMachine.OpenSubKey(RunKey).GetValue("Quaradex_sjzs"));
 
@@ -129,7 +129,7 @@ namespace Tests
             Set("Kjsc", "1");
             Start();
             // As if the computer had been on for 58 seconds.
-            SystemSettings.CourseTimeSchedule = DateTime.Now.AddSeconds(-58).ToString();
+            SystemSettings.SavedPowerOnTime = DateTime.Now.AddSeconds(-58).ToString();
             Assert.True(WaitFor(() => Get("zxzt") == "0"));
             AssertNear(DateTime.Now, Get("Gjsjbc"));
             Assert.True(WaitFor(() => Log().StartsWith("/s /f /t 0\n")));
@@ -171,12 +171,12 @@ namespace Tests
             SystemSettings.loadstu();
             SystemSettings.LoadOnlineStatus();
             SystemSettings.loadpassword();
-            Assert.Equal(10, SystemSettings.CourseDuration);
+            Assert.Equal(10, SystemSettings.PowerOnDuration);
             Assert.Equal(1, SystemSettings.BreakDuration);
-            Assert.Equal("start", SystemSettings.CourseTimeSchedule);
-            Assert.Equal("rest", SystemSettings.RestTimeSchedule);
-            Assert.Equal("00:00", SystemSettings.CourseTime);
-            Assert.Equal("00:00", SystemSettings.BreakTime);
+            Assert.Equal("start", SystemSettings.SavedPowerOnTime);
+            Assert.Equal("rest", SystemSettings.SavedShutdownTime);
+            Assert.Equal("00:00", SystemSettings.PowerOnTime);
+            Assert.Equal("00:00", SystemSettings.ShutdownTime);
             Assert.Equal(0, SystemSettings.ReminderDuration);
             Assert.Equal("2", SystemSettings.OnlineStatus);
             Assert.Equal("secret", SystemSettings.password);

@@ -83,16 +83,16 @@ namespace TimeControl
 
         private void timer1_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            sp = span.DateDiff(Convert.ToDateTime(status.SystemSettings.CourseTimeSchedule), DateTime.Now, "sec");
-            spgj = span.DateDiff(Convert.ToDateTime(status.SystemSettings.RestTimeSchedule), DateTime.Now, "sec");
+            sp = span.DateDiff(Convert.ToDateTime(status.SystemSettings.SavedPowerOnTime), DateTime.Now, "sec");
+            spgj = span.DateDiff(Convert.ToDateTime(status.SystemSettings.SavedShutdownTime), DateTime.Now, "sec");
             //连续开机控制
-            if ((Convert.ToInt32(status.SystemSettings.CourseDuration * 60) - sp) < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+            if ((Convert.ToInt32(status.SystemSettings.PowerOnDuration * 60) - sp) < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
             {
                 status.SystemSettings.isShow = true;
                 savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 savekey.savekey("zxzt", "0", false);
             }
-            if ((Convert.ToInt32(status.SystemSettings.CourseDuration * 60) - sp) <= 0)
+            if ((Convert.ToInt32(status.SystemSettings.PowerOnDuration * 60) - sp) <= 0)
             {
                 sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
                 //进行关机动作了
@@ -110,29 +110,29 @@ namespace TimeControl
 
             }
             //每日控制
-            if (String.Compare(status.SystemSettings.CourseTime.Trim(), "00:00") != 0)
+            if (String.Compare(status.SystemSettings.PowerOnTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.CourseTime) > DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.PowerOnTime) > DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
                 {
                     savekey.savekey("zxzt", "2", false);
                     status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 }
-                if (Convert.ToDateTime(status.SystemSettings.CourseTime) > DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
+                if (Convert.ToDateTime(status.SystemSettings.PowerOnTime) > DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
                 }
             }
-            if (String.Compare(status.SystemSettings.BreakTime.Trim(), "00:00") != 0)
+            if (String.Compare(status.SystemSettings.ShutdownTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.BreakTime) < DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.ShutdownTime) < DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
                 {
                     status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                     savekey.savekey("zxzt", "3", false);
                 }
-                if (Convert.ToDateTime(status.SystemSettings.BreakTime) < DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
+                if (Convert.ToDateTime(status.SystemSettings.ShutdownTime) < DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 

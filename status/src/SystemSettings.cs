@@ -24,9 +24,9 @@ namespace status
         #endregion
 
         /// <summary>
-        /// 获取、设置课程时长
+        /// 获取、设置开机时长
         /// </summary>
-        public static int CourseDuration
+        public static int PowerOnDuration
         {
             get { return m_kjsc; }
             set { m_kjsc = value; }
@@ -40,17 +40,17 @@ namespace status
             set { m_xxsc = value; }
         }
        /// <summary>
-       /// 获取设置上课时间表
+       /// 获取设置保存的开机时间
        /// </summary>
-        public static string CourseTimeSchedule
+        public static string SavedPowerOnTime
         {
             get { return m_kjsjbc; }
             set { m_kjsjbc = value; }
         }
         /// <summary>
-        /// 获取设置休息时间表
+        /// 获取设置保存的关机时间
         /// </summary>
-        public static string RestTimeSchedule
+        public static string SavedShutdownTime
         {
             get { return m_gjsjbc; }
             set { m_gjsjbc = value; }
@@ -64,17 +64,17 @@ namespace status
             set { m_tssc = value; }
         }
         /// <summary>
-        /// 获取设置休息时间
+        /// 获取设置关机时间
         /// </summary>
-        public static string BreakTime
+        public static string ShutdownTime
         {
             get { return m_gjsj; }
             set { m_gjsj = value; }
         }
         /// <summary>
-        /// 获取设置上课时间
+        /// 获取设置开机时间
         /// </summary>
-        public static string CourseTime
+        public static string PowerOnTime
         {
             get { return m_kjsj; }
             set { m_kjsj = value; }
@@ -112,14 +112,14 @@ namespace status
             LoadKey v_loadkey = new LoadKey();
             // Convert.ToInt32 returns 0 for a null key value but throws FormatException on text
             // that isn't an integer, leaving later fields in this method unloaded.
-            CourseDuration = Convert.ToInt32(v_loadkey.FLoadKey("Kjsc",false));
+            PowerOnDuration = Convert.ToInt32(v_loadkey.FLoadKey("Kjsc",false));
             BreakDuration = Convert.ToInt32(v_loadkey.FLoadKey("Xxsc", false));
             // Schedules and times are kept as the raw stored strings; nothing here parses or
             // checks them.
-            CourseTimeSchedule = v_loadkey.FLoadKey("Kjsjbc", false);
-            RestTimeSchedule = v_loadkey.FLoadKey("Gjsjbc", false);
-            CourseTime = v_loadkey.FLoadKey("Kjsj", false);
-            BreakTime = v_loadkey.FLoadKey("Gjsj", false);
+            SavedPowerOnTime = v_loadkey.FLoadKey("Kjsjbc", false);
+            SavedShutdownTime = v_loadkey.FLoadKey("Gjsjbc", false);
+            PowerOnTime = v_loadkey.FLoadKey("Kjsj", false);
+            ShutdownTime = v_loadkey.FLoadKey("Gjsj", false);
             // Reminder length is loaded last, so a failed conversion above leaves it at its
             // previous value.
             ReminderDuration = Convert.ToInt32(v_loadkey.FLoadKey("Tssc", false));
