@@ -86,25 +86,25 @@ namespace TimeControl
             sp = span.DateDiff(Convert.ToDateTime(status.SystemSettings.SavedPowerOnTime), DateTime.Now, "sec");
             spgj = span.DateDiff(Convert.ToDateTime(status.SystemSettings.SavedShutdownTime), DateTime.Now, "sec");
             //连续开机控制
-            if ((Convert.ToInt32(status.SystemSettings.PowerOnDuration * 60) - sp) < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+            if ((status.SystemSettings.PowerOnDuration * 60 - sp) < status.SystemSettings.ReminderDuration && status.SystemSettings.isShow == false)
             {
                 status.SystemSettings.isShow = true;
                 savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 savekey.savekey("zxzt", "0", false);
             }
-            if ((Convert.ToInt32(status.SystemSettings.PowerOnDuration * 60) - sp) <= 0)
+            if ((status.SystemSettings.PowerOnDuration * 60 - sp) <= 0)
             {
                 sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
                 //进行关机动作了
             }
             //间歇时间控制
-            if (Convert.ToInt32(status.SystemSettings.BreakDuration * 60) > spgj && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+            if (status.SystemSettings.BreakDuration * 60 > spgj && sp < status.SystemSettings.ReminderDuration && status.SystemSettings.isShow == false)
             {
                 savekey.savekey("zxzt", "1", false);
                 status.SystemSettings.isShow = true;
                 savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
             }
-            if (Convert.ToInt32(status.SystemSettings.BreakDuration * 60) > spgj && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
+            if (status.SystemSettings.BreakDuration * 60 > spgj && sp > status.SystemSettings.ReminderDuration)
             {
                 sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
@@ -112,13 +112,13 @@ namespace TimeControl
             //每日控制
             if (String.Compare(status.SystemSettings.PowerOnTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.PowerOnTime) > DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.PowerOnTime) > DateTime.Now && sp < status.SystemSettings.ReminderDuration && status.SystemSettings.isShow == false)
                 {
                     savekey.savekey("zxzt", "2", false);
                     status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                 }
-                if (Convert.ToDateTime(status.SystemSettings.PowerOnTime) > DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
+                if (Convert.ToDateTime(status.SystemSettings.PowerOnTime) > DateTime.Now && sp > status.SystemSettings.ReminderDuration)
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
@@ -126,13 +126,13 @@ namespace TimeControl
             }
             if (String.Compare(status.SystemSettings.ShutdownTime.Trim(), "00:00") != 0)
             {
-                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.ShutdownTime) < DateTime.Now && sp < Convert.ToInt32(status.SystemSettings.ReminderDuration) && status.SystemSettings.isShow == false)
+                if (Convert.ToDateTime(DateTime.Now.ToShortDateString() + " " + status.SystemSettings.ShutdownTime) < DateTime.Now && sp < status.SystemSettings.ReminderDuration && status.SystemSettings.isShow == false)
                 {
                     status.SystemSettings.isShow = true;
                     savekey.savekey("Gjsjbc", DateTime.Now.ToString(), false);
                     savekey.savekey("zxzt", "3", false);
                 }
-                if (Convert.ToDateTime(status.SystemSettings.ShutdownTime) < DateTime.Now && sp > Convert.ToInt32(status.SystemSettings.ReminderDuration))
+                if (Convert.ToDateTime(status.SystemSettings.ShutdownTime) < DateTime.Now && sp > status.SystemSettings.ReminderDuration)
                 {
                     sh.DoExitWin((int)ShutDownFlags.ForceShutDown);
 
