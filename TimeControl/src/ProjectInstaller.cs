@@ -20,14 +20,14 @@ namespace TimeControl
 
         private void serviceInstaller1_AfterInstall(object sender, InstallEventArgs e)
         {
-            SetServiceDesktopInsteract("TimeC");
+            SetServiceDesktopInteract("TimeC");
         }
-        private void SetServiceDesktopInsteract(string serviceName)
+        private void SetServiceDesktopInteract(string serviceName)
         {
             ManagementObject managementObject = new ManagementObject("Win32_Service.Name='" + serviceName + "'");
             ManagementBaseObject parameters = managementObject.GetMethodParameters("Change");
             parameters["DesktopInteract"] = true;
-            ManagementBaseObject result = managementObject.InvokeMethod("Change", parameters, null);
+            managementObject.InvokeMethod("Change", parameters, null);
         }
 
         protected override void Dispose(bool disposing)
