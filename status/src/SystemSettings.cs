@@ -114,7 +114,7 @@ namespace status
             // that isn't an integer, leaving later fields in this method unloaded.
             PowerOnDuration = Convert.ToInt32(v_loadkey.FLoadKey("Kjsc",false));
             BreakDuration = Convert.ToInt32(v_loadkey.FLoadKey("Xxsc", false));
-            // Schedules and times are kept as the raw stored strings; nothing here parses or
+            // Saved and daily times are kept as the raw stored strings; nothing here parses or
             // checks them.
             SavedPowerOnTime = v_loadkey.FLoadKey("Kjsjbc", false);
             SavedShutdownTime = v_loadkey.FLoadKey("Gjsjbc", false);
